@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class VolumeManager : MonoBehaviour
+{
+    void Start()
+    {
+        
+    }
+    void Update()
+    {
+        
+    }
+}
