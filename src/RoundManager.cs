@@ -104,7 +104,7 @@ public class RoundManager : MonoBehaviour
 
     /// <summary>
     /// winner and winMode must match the exact strings used here. winningPlayer is set to the
-    /// character name when winner is "Player" and to the player name when it is "Enemy", and the
+    /// player name when winner is "Player" and to the character name when it is "Enemy", and the
     /// match-end methods compare it with playerName.
     /// </summary>
     public void WeHaveAWinner(string winner, Animator winnerAnimator, string winMode)
@@ -114,11 +114,11 @@ public class RoundManager : MonoBehaviour
 
         if (winner == "Player")
         {
-            winningPlayer = levelManager.levelData.characterName;
+            winningPlayer = levelManager.playerName;
         }
         else if(winner == "Enemy")
         {
-            winningPlayer = levelManager.playerName;
+            winningPlayer = levelManager.levelData.characterName;
         }
 
         if (winMode == "Time")

@@ -33,6 +33,7 @@ public class SettingsSystem : MonoBehaviour
             savingSystem = FindObjectOfType<SavingSystem>();
         }
 
+        savingSystem.Load_SaveData();
         tempSettings = savingSystem.playerSettings;
 
         Load_SavedSettings();
