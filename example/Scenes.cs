@@ -213,7 +213,7 @@ public static class Scenes
         level.savingSystem = save;
         level.levelController = levels;
         level.gameMode = gameMode;
-        level.levelData = levels.aILevelDatas[4];
+        level.levelData = levels.aILevelDatas[4]; // QuickGame's opponent; a career takes its level's in Awake
 
         SceneController scenes = Add<SceneController>("SceneController");
         RoundManager round = Add<RoundManager>("RoundManager");
