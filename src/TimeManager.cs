@@ -78,7 +78,7 @@ public class TimeManager : MonoBehaviour
                 }               
 
                 countDownTimeText.text = minuteDown.ToString() + " <font=\"LiberationSansSDF1\"><color=#FFFFFF> : </font> " + secondDown.ToString();
-                StopCoroutine(CountDownTimer(0));
+                yield break;
             }
             else if (secondDown == 0 && minuteDown != 0)
             {

@@ -128,7 +128,10 @@ public class TutorialManager : MonoBehaviour
                 
                 //Since Combo doesnt have all the inputlist words. Failsafe needed
                 if(!uIInputs.inputDictionary.ContainsKey(word))
+                {
+                    check = false;
                     break;
+                }
 
                 //check if combo is correct
                 if(uIInputs.inputDictionary[word])

@@ -140,8 +140,6 @@ namespace UnityEngine
 
         public void StartCoroutine(IEnumerator routine) => Engine.Start(this, routine);
 
-        public void StopCoroutine(IEnumerator routine) => Engine.routines.RemoveAll(r => r.body == routine);
-
         public void Invoke(string methodName, float time) =>
             Engine.invokes.Add((this, GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic), Engine.time + time));
 

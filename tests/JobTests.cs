@@ -236,7 +236,7 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void Countdown_HoldsTheFightThroughTheIntro_ThenATieOnTimeGoesToTheOpponent()
+    public void Countdown_HoldsTheFightThroughTheIntro_ThenATieOnTimeGoesToTheOpponent_AndTheCountdownEnds()
     {
         Career(1, 1);
         Do("Continue", "wait 2.5");
@@ -252,6 +252,10 @@ public class JobTests : IDisposable
         Assert.True(Shown("Time Up"));
         Assert.Equal("Fighter 1\nWins Round 1", Find<TMP_Text>("Winner").text);
         Assert.Equal((0, 1), (Scenes.levels.roundWinPlayer, Scenes.levels.roundWinOpponent));
+
+        Find<TMP_Text>("Countdown").text = "";
+        Do("wait 1");
+        Assert.Equal("", Find<TMP_Text>("Countdown").text);
     }
 
     [Fact]
